@@ -22,16 +22,21 @@ public class MouseMoverTests
         return true;
     }
 
-    private static Process Start(string file, string arguments, string workingDirectory) {
-        return Process.Start(new ProcessStartInfo(file, arguments) {
+    private static Process Mono(string exe, string workingDirectory) {
+        var process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") {
             UseShellExecute = false, WorkingDirectory = workingDirectory,
             RedirectStandardOutput = true, RedirectStandardError = true
         });
+        process.BeginOutputReadLine();
+        process.BeginErrorReadLine();
+        return process;
     }
 
     private static bool WindowShown(string title) {
-        using (var search = Start("xdotool", "search --name \"^" + title + "$\"", "/")) {
-            search.BeginErrorReadLine();
+        var info = new ProcessStartInfo("xdotool", "search --name \"^" + title + "$\"") {
+            UseShellExecute = false, RedirectStandardOutput = true
+        };
+        using (var search = Process.Start(info)) {
             var found = search.StandardOutput.ReadToEnd().Trim().Length > 0;
             search.WaitForExit();
             return found;
@@ -41,9 +46,7 @@ public class MouseMoverTests
     [Fact]
     public void MouseMoverStartsAndKeepsItsWindowOpen() {
         var exe = typeof(MouseMover).Assembly.Location;
-        using (var app = Start("mono", "\"" + exe + "\"", Path.GetDirectoryName(exe))) {
-            app.BeginOutputReadLine();
-            app.BeginErrorReadLine();
+        using (var app = Mono(exe, Path.GetDirectoryName(exe))) {
             try {
                 Poll(() => app.HasExited || WindowShown("Mouse Mover"), 30000);
                 Assert.False(app.HasExited, "Mouse Mover exited instead of keeping its window open");
@@ -100,9 +103,7 @@ public class MouseMoverTests
         Directory.CreateDirectory(scratch);
         try {
             for (var run = 0; run < 2; run++) {
-                using (var install = Start("mono", "\"" + installer + "\"", scratch)) {
-                    install.BeginOutputReadLine();
-                    install.BeginErrorReadLine();
+                using (var install = Mono(installer, scratch)) {
                     // Under Mono it then stops at the shortcut step, which needs COM.
                     Assert.True(install.WaitForExit(60000), "installer did not finish");
                 }
