@@ -22,11 +22,14 @@ public class MouseMoverTests
         return true;
     }
 
-    private static Process Mono(string exe, string workingDirectory) {
-        var process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") {
+    private static Process Mono(string exe, string workingDirectory, string localAppData = null) {
+        var info = new ProcessStartInfo("mono", "\"" + exe + "\"") {
             UseShellExecute = false, WorkingDirectory = workingDirectory,
             RedirectStandardOutput = true, RedirectStandardError = true
-        });
+        };
+        // Mono's LocalApplicationData folder.
+        if (localAppData != null) info.EnvironmentVariables["XDG_DATA_HOME"] = localAppData;
+        var process = Process.Start(info);
         process.BeginOutputReadLine();
         process.BeginErrorReadLine();
         return process;
@@ -99,11 +102,13 @@ public class MouseMoverTests
         var built = File.ReadAllBytes(typeof(MouseMover).Assembly.Location);
         var installer = typeof(MouseMoverInstaller.Program).Assembly.Location;
         var scratch = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        var installed = Path.Combine(scratch, "C:/Users/" + Environment.UserName + "/AppData/Local/Programs/AllaTia/MouseMover.exe");
+        // A profile folder that is not named after the login name.
+        var profile = Path.Combine(scratch, "profile");
+        var installed = Path.Combine(profile, "Programs/AllaTia/MouseMover.exe");
         Directory.CreateDirectory(scratch);
         try {
             for (var run = 0; run < 2; run++) {
-                using (var install = Mono(installer, scratch)) {
+                using (var install = Mono(installer, scratch, profile)) {
                     // Under Mono it then stops at the shortcut step, which needs COM.
                     Assert.True(install.WaitForExit(60000), "installer did not finish");
                 }

@@ -26,13 +26,13 @@ namespace MouseMoverInstaller
 
         private static void PartA()
         {
-            Directory.CreateDirectory("C:/Users/" + Environment.UserName + "/AppData/Local/Programs/AllaTia");
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia"));
 
             // The name must match the embedded resource's manifest name exactly; otherwise this
             // returns null and CopyTo throws.
             Stream sIn = Assembly.GetExecutingAssembly().GetManifestResourceStream("MouseMover.exe");
             // File.Create overwrites an existing copy, so running again replaces the tool.
-            Stream sOut = System.IO.File.Create("C:/Users/" + Environment.UserName + "/AppData/Local/Programs/AllaTia/MouseMover.exe");
+            Stream sOut = System.IO.File.Create(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe"));
 
             sIn.CopyTo(sOut);
 
@@ -42,19 +42,19 @@ namespace MouseMoverInstaller
 
         private static void PartB()
         {
-            Directory.CreateDirectory("C:/Users/" + Environment.UserName + "/AppData/Roaming/Microsoft/Windows/Start Menu/Programs/AllaTia");
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "AllaTia"));
 
             Type shell = Type.GetTypeFromProgID("WScript.Shell");
             // Late-bound COM object; the dynamic calls below resolve at run time.
             dynamic shellInstance = Activator.CreateInstance(shell);
             dynamic target;
             
-            target = shellInstance.CreateShortcut("C:/Users/" + Environment.UserName + "/AppData/Roaming/Microsoft/Windows/Start Menu/Programs/AllaTia/MouseMover.lnk");
-            target.TargetPath = "C:/Users/" + Environment.UserName + "/AppData/Local/Programs/AllaTia/MouseMover.exe";
+            target = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "AllaTia", "MouseMover.lnk"));
+            target.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
             target.Save();
 
-            target = shellInstance.CreateShortcut("C:/Users/" + Environment.UserName + "/Desktop/MouseMover.lnk");
-            target.TargetPath = "C:/Users/" + Environment.UserName + "/AppData/Local/Programs/AllaTia/MouseMover.exe";
+            target = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "MouseMover.lnk"));
+            target.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
             target.Save();
         }
     }
