@@ -20,11 +20,11 @@ namespace MouseMoverInstaller
         {
             // Copies the executable before creating shortcuts, so the shortcuts never point at a
             // missing file.
-            PartA();
-            PartB();
+            CopyExecutable();
+            CreateShortcuts();
         }
 
-        private static void PartA()
+        private static void CopyExecutable()
         {
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia"));
 
@@ -40,22 +40,22 @@ namespace MouseMoverInstaller
             sIn.Dispose();
         }
 
-        private static void PartB()
+        private static void CreateShortcuts()
         {
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "AllaTia"));
 
             Type shell = Type.GetTypeFromProgID("WScript.Shell");
             // Late-bound COM object; the dynamic calls below resolve at run time.
             dynamic shellInstance = Activator.CreateInstance(shell);
-            dynamic target;
+            dynamic shortcut;
             
-            target = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "AllaTia", "MouseMover.lnk"));
-            target.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
-            target.Save();
+            shortcut = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Programs), "AllaTia", "MouseMover.lnk"));
+            shortcut.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
+            shortcut.Save();
 
-            target = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "MouseMover.lnk"));
-            target.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
-            target.Save();
+            shortcut = shellInstance.CreateShortcut(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "MouseMover.lnk"));
+            shortcut.TargetPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Programs", "AllaTia", "MouseMover.exe");
+            shortcut.Save();
         }
     }
 }
