@@ -51,9 +51,9 @@ public class MouseMoverTests
         var exe = typeof(MouseMover).Assembly.Location;
         using (var app = Mono(exe, Path.GetDirectoryName(exe))) {
             try {
-                Poll(() => app.HasExited || WindowShown("Mouse Mover"), 30000);
+                var shown = Poll(() => app.HasExited || WindowShown("Mouse Mover"), 30000);
                 Assert.False(app.HasExited, "Mouse Mover exited instead of keeping its window open");
-                Assert.True(WindowShown("Mouse Mover"));
+                Assert.True(shown, "no Mouse Mover window");
             } finally {
                 if (!app.HasExited) app.Kill();
             }
